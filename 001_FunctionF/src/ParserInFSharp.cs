@@ -44,7 +44,7 @@ namespace FunctionF
                 "-tan(", 
                 "-sqrt(",
                 "-lg(",
-                "-x(", 
+                "-x", 
                 "-("};
             var changedTerm = term;
             foreach (var s in funcs)
