@@ -53,6 +53,11 @@ namespace ParserInCSharp.Tests
         [Theory]
         [InlineData("1/0")]
         [InlineData("sqrt(-1)")]
+        [InlineData("lg(0)")]
+        // error in an operand
+        [InlineData("1/0+1")]
+        [InlineData("sin(sqrt(-1))")]
+        [InlineData("sin(abc)")]
         public void ReportsCalcError(string term)
         {
             var calc = new Calc(new MathFunction(term));

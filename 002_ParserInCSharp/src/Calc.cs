@@ -29,7 +29,7 @@ namespace ParserInCSharp
                 left = left_calc.CalcValue(x);
                 Calc right_calc = new Calc(f.childRight);
                 right = right_calc.CalcValue(x);
-                if (f.ChildLeft.Error == ErrorTyp.No && f.childRight.Error == ErrorTyp.No)
+                if (f.ChildLeft.Error == ErrorTyp.No && f.childRight.Error == ErrorTyp.No && left_calc.Error == ErrorTyp.No && right_calc.Error == ErrorTyp.No)
                 {
                     // Math Operation
                     switch (f.Typ)
@@ -70,12 +70,14 @@ namespace ParserInCSharp
                 {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
                     result = System.Math.Sin(left);
                 }
                 else if (f.Typ == OpTyp.Cos)
                 {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
                     result = System.Math.Cos(left);
                 }
                 else if (f.Typ == OpTyp.Tan)
@@ -83,6 +85,7 @@ namespace ParserInCSharp
                     try {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
                     result = System.Math.Tan(left);
                        }
                     catch
@@ -95,6 +98,7 @@ namespace ParserInCSharp
                 {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
                     if (left >= 0)
                     {
                         result = System.Math.Sqrt(left);
@@ -109,7 +113,8 @@ namespace ParserInCSharp
                 {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
-                    if (left >= 0)
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
+                    if (left > 0)
                     {
                         result = System.Math.Log10(left);
                     }
@@ -125,6 +130,7 @@ namespace ParserInCSharp
                 {
                     Calc left_calc = new Calc(f.ChildLeft);
                     left = left_calc.CalcValue(x);
+                    if (left_calc.Error != ErrorTyp.No || f.ChildLeft.Error != ErrorTyp.No) Error = ErrorTyp.Calc;
                     if (left >= 0)
                     {
                         if (left == 0)
