@@ -1,11 +1,5 @@
 namespace OpTyp
 
-open System.Runtime.CompilerServices
-
-// The fields item1, item2, item3 and item are internal; FunctionF reads them
-[<assembly: InternalsVisibleTo("FunctionF")>]
-do ()
-
 type BinaryOp =
     | Add
     | Sub

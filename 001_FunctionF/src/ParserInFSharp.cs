@@ -200,7 +200,7 @@ namespace FunctionF
             switch (t)
             {
                 case Tree.NodeOfBinaryOp n:
-                    switch (n.item1.Tag)
+                    switch (n.Item1.Tag)
                     {
                         case BinaryOp.Tags.Add:
                             return "(" + term + ")";
