@@ -1,4 +1,3 @@
-using Microsoft.FSharp.Core;
 using OpTyp;
 using System;
 
@@ -93,7 +92,7 @@ namespace FunctionF
                     {
 
                         var ch = result.Substring(i - 1, 1);
-                        if (string.Equals(ch, "x") || double.TryParse(ch, out var sd) 
+                        if (string.Equals(ch, "x") || double.TryParse(ch, out _) 
                             || string.Equals(ch, ")"))
                         {
                             result = result.Insert(i, "*");
@@ -117,7 +116,7 @@ namespace FunctionF
                     {
 
                         var ch = result.Substring(i + 1, 1);
-                        if (string.Equals(ch, "x") || double.TryParse(ch, out var sd))
+                        if (string.Equals(ch, "x") || double.TryParse(ch, out _))
                         {
                             result = result.Insert(i + 1, "*");
                             i += 2;
@@ -137,27 +136,27 @@ namespace FunctionF
                 var newTerm = termCorrection(deleteBrackets(CreateFullTerm(term)));
                 if (getIndex(newTerm, '+') > -1)
                 {
-                    var terms = splitTermToNods(newTerm, getIndex(newTerm, '+'));
+                    var terms = splitTermToNodes(newTerm, getIndex(newTerm, '+'));
                     return Tree.NewNodeOfBinaryOp(BinaryOp.Add, terms.Item1, terms.Item2);
                 }
                 if (getIndex(newTerm, '-') > 0)
                 {
-                    var terms = splitTermToNods(newTerm, getIndex(newTerm, '-'));
+                    var terms = splitTermToNodes(newTerm, getIndex(newTerm, '-'));
                     return Tree.NewNodeOfBinaryOp(BinaryOp.Sub, terms.Item1, terms.Item2);
                 }
                 if (getIndex(newTerm, '*') > -1)
                 {
-                    var terms = splitTermToNods(newTerm, getIndex(newTerm, '*'));
+                    var terms = splitTermToNodes(newTerm, getIndex(newTerm, '*'));
                     return Tree.NewNodeOfBinaryOp(BinaryOp.Mul, terms.Item1, terms.Item2);
                 }
                 if (getIndex(newTerm, '/') > -1)
                 {
-                    var terms = splitTermToNods(newTerm, getIndex(newTerm, '/'));
+                    var terms = splitTermToNodes(newTerm, getIndex(newTerm, '/'));
                     return Tree.NewNodeOfBinaryOp(BinaryOp.Div, terms.Item1, terms.Item2);
                 }
                 if (getIndex(newTerm, '^') > -1)
                 {
-                    var terms = splitTermToNods(newTerm, getIndex(newTerm, '^'));
+                    var terms = splitTermToNodes(newTerm, getIndex(newTerm, '^'));
                     return Tree.NewNodeOfBinaryOp(BinaryOp.Pow, terms.Item1, terms.Item2);
                 }
                 if (newTerm.StartsWith("sin("))
@@ -190,11 +189,11 @@ namespace FunctionF
                 if (string.Equals(newTerm, "pi"))
                     return Tree.Pi;
                 if (double.TryParse(newTerm, out var newValue))
-                    return Tree.NewValue(double.Parse(newTerm));
+                    return Tree.NewValue(newValue);
 
                 return Tree.NewOtherTerm(newTerm);
             }
-        internal static string setBrackets2(string term)
+        internal static string setBracketsAroundSum(string term)
         { 
             var t = MathFunction(term);
             switch (t)

@@ -10,7 +10,7 @@ namespace FunctionF
             var index = term.IndexOf('(');
             return term.Substring(index + 1, term.Length - index - 2);
         }
-        internal static Tuple<Tree, Tree> splitTermToNods(string term, int index)
+        internal static Tuple<Tree, Tree> splitTermToNodes(string term, int index)
         {
             return Tuple.Create(MathFunction(term.Substring(0, index)), MathFunction(term.Substring(index + 1)));
         }
