@@ -60,8 +60,7 @@ namespace ParserInCSharp
                 //Check if something missing
                 // multiply 
                 string before;
-                int test;
-                bool TestEnd, TestEnd2;
+                bool TestEnd, TestMultiply;
                 // Declaration of variable 
                 string[] allCharInArray = { "x", "(", "sin", "cos", "tan", "sqrt", "lg", "e", "Pi" };
                 int startindex;
@@ -80,18 +79,18 @@ namespace ParserInCSharp
                             before = fullTerm.Substring(startindex - 1, 1);
                             try
                             {
-                                test = int.Parse(before);
-                                TestEnd2 = true;
+                                int.Parse(before);
+                                TestMultiply = true;
                             }
                             catch
                             {
-                                TestEnd2 = false;
+                                TestMultiply = false;
                             }
-                            if (TestEnd2 == false && (before == "x" || before == ")" || before == "e"))
+                            if (TestMultiply == false && (before == "x" || before == ")" || before == "e"))
                             {
-                                TestEnd2 = true;
+                                TestMultiply = true;
                             }
-                            if (TestEnd2 == true)
+                            if (TestMultiply == true)
                             {
                                 fullTerm = fullTerm.Insert(startindex, "*");
                                 startindex = startindex + 2;
@@ -116,18 +115,18 @@ namespace ParserInCSharp
                             before = fullTerm.Substring(startindex + 1, 1);
                             try
                             {
-                                test = int.Parse(before);
-                                TestEnd2 = true;
+                                int.Parse(before);
+                                TestMultiply = true;
                             }
                             catch
                             {
-                                TestEnd2 = false;
+                                TestMultiply = false;
                             }
-                            if (TestEnd2 == false && before == "x")
+                            if (TestMultiply == false && before == "x")
                             {
-                                TestEnd2 = true;
+                                TestMultiply = true;
                             }
-                            if (TestEnd2 == true)
+                            if (TestMultiply == true)
                             {
                                 fullTerm = fullTerm.Insert(startindex + 1, "*");
                                 startindex = startindex + 2;
@@ -147,12 +146,12 @@ namespace ParserInCSharp
         {
             //Declaration of variable 
             int index = -1;
-            int var = 0;
+            int countOfRoundBrackets = 0;
             for (int i = 0; i < term.Length; i++)
             {
-                if (term[i].ToString() == "(") var++;
-                else if (term[i].ToString() == ")") var--;
-                if (term[i].ToString() == searchChar && var == 0) index = i;
+                if (term[i].ToString() == "(") countOfRoundBrackets++;
+                else if (term[i].ToString() == ")") countOfRoundBrackets--;
+                if (term[i].ToString() == searchChar && countOfRoundBrackets == 0) index = i;
             }
             return index;
         }
@@ -276,13 +275,13 @@ namespace ParserInCSharp
         private bool TestTerm(string term)
         {
             bool test = false;
-            int index = 0;
+            int countOfRoundBrackets = 0;
             for (int i = 0; i < term.Length; i++)
             {
-                if (term[i].ToString() == "(") index++;
-                else if (term[i].ToString() == ")") index--;
+                if (term[i].ToString() == "(") countOfRoundBrackets++;
+                else if (term[i].ToString() == ")") countOfRoundBrackets--;
             }
-            if (index == 0) test = true;
+            if (countOfRoundBrackets == 0) test = true;
             return test;
         }
 
@@ -321,8 +320,8 @@ namespace ParserInCSharp
                 // OpTyp Fac
                 else if (Typ == OpTyp.Fak)
                 {
-                    string BeforNum = term.Substring(0, term.Length - 1);
-                    ChildLeft = new MathFunction(BeforNum);
+                    string BeforeNum = term.Substring(0, term.Length - 1);
+                    ChildLeft = new MathFunction(BeforeNum);
 
                 }
             }
